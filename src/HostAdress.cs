@@ -29,6 +29,7 @@ namespace RockPaperScissors.ClientGUI
         Hashtable           m_PlayerNameHash = new Hashtable();
         string              m_szPlayerName = "";
         List<ServerInfo>    mServerInfoList = new List<ServerInfo>();
+        bool                mServerListRequested;
 
         AutoResetEvent      mQuitEvent = new AutoResetEvent(false);
         AutoResetEvent      mPingEvent = new AutoResetEvent(false);
@@ -1088,12 +1089,13 @@ namespace RockPaperScissors.ClientGUI
                 }
             }
 
-            // The disabled Refresh button acts as a one-time flag. The first event seen with both
-            // root and hub reachable requests the list and enables the button, and later events
-            // skip this.
-            if (ServerRootConfig.Instance().ServerRootReachable && ServerHubInterface.Instance().ServerHubReachable && !buttonRefresh.Enabled)
+            // A one-time flag: the first event seen with both root and hub reachable requests the
+            // list and enables the Refresh button, and later events skip this. (The button's own
+            // Enabled can't serve: it reads false while a modal dialog disables the form.)
+            if (ServerRootConfig.Instance().ServerRootReachable && ServerHubInterface.Instance().ServerHubReachable && !mServerListRequested)
             {
                 ServerHubInterface.Instance().GetServerList();
+                mServerListRequested = true;
                 buttonRefresh.Enabled = true;
             }
         }

@@ -77,7 +77,7 @@ namespace RockPaperScissors.ClientGUI
 		{
 			// Turns on full-window dragging for the whole system and broadcasts the change, so it
 			// also affects other applications after this client exits.
-			SystemParametersInfo(SPI_SETDRAGFULLWINDOWS, 0, IntPtr.Zero, SPIF_SENDWININICHANGE);
+			try {	SystemParametersInfo(SPI_SETDRAGFULLWINDOWS, 0, IntPtr.Zero, SPIF_SENDWININICHANGE);	} catch {}
 
 			// Setting the Current Thread Name, Simplifies debugging
 			try {  	System.Threading.Thread.CurrentThread. Name = "Client Main Form";	} catch {}
@@ -530,6 +530,9 @@ namespace RockPaperScissors.ClientGUI
 					// reachable, and only when no game is running yet.
 					if(mFirstLogin)
 					{
+						// Cleared before the dialog opens: its modal loop delivers the next status
+						// event, which must not open a second dialog.
+						mFirstLogin = false;
 						if(mGameUserControl == null)
 						{
 							LoginScreen lLoginScreen = new LoginScreen();

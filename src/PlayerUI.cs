@@ -74,7 +74,7 @@ namespace RockPaperScissors.ClientGUI
 				// enum value as an index into the shared image arrays.
 				if(m_PlayerData.PreviousKey != RPSData.MoveLst.NOTHING)
 				{
-					if(((int)m_PlayerData.PreviousKey) >= (int)RPSData.MoveLst.ROCK && ((int)m_PlayerData.PreviousKey) <= (int)RPSData.MoveLst.SCISSORS)
+					if(((int)m_PlayerData.PreviousKey) >= (int)RPSData.MoveLst.Rock && ((int)m_PlayerData.PreviousKey) <= (int)RPSData.MoveLst.Scissors)
 						pictureBoxPicture.Image = mPlayerUISharedResource.ImageNotWinning[(int)m_PlayerData.PreviousKey];
 					else
 						pictureBoxPicture.Image = null;
