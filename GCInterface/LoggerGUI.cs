@@ -1,4 +1,3 @@
-using System.Threading;
 using System.Windows.Forms;
 
 namespace RockPaperScissors.GCInterface
@@ -8,12 +7,11 @@ namespace RockPaperScissors.GCInterface
     /// </summary>
     public class LoggerGUI : UserControl
     {
-        private readonly SynchronizationContext m_Context;
+        private readonly UIThreadPoster m_Poster = new UIThreadPoster();
         private readonly ListBox m_ListBox = new ListBox();
 
         public LoggerGUI()
         {
-            m_Context = UIContext.Current();
             m_ListBox.Dock = DockStyle.Fill;
             m_ListBox.HorizontalScrollbar = true;
             m_ListBox.Items.AddRange(Logger.InstanceData().Entries);
@@ -23,13 +21,13 @@ namespace RockPaperScissors.GCInterface
 
         private void Logger_EntryAdded(string aEntry)
         {
-            m_Context.Post(aState =>
+            m_Poster.Post(delegate
             {
                 if (!IsDisposed)
                 {
                     m_ListBox.Items.Add(aEntry);
                 }
-            }, null);
+            });
         }
 
         protected override void Dispose(bool disposing)
@@ -37,6 +35,7 @@ namespace RockPaperScissors.GCInterface
             if (disposing)
             {
                 Logger.InstanceData().EntryAdded -= Logger_EntryAdded;
+                m_Poster.Dispose();
             }
             base.Dispose(disposing);
         }

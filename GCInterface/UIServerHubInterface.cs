@@ -1,4 +1,3 @@
-using System.Threading;
 using System.Windows.Forms;
 
 namespace RockPaperScissors.GCInterface
@@ -11,12 +10,11 @@ namespace RockPaperScissors.GCInterface
     {
         public event ServerHubInterfaceDelegate ServerHubInterfaceEvent;
 
-        private readonly SynchronizationContext m_Context;
+        private readonly UIThreadPoster m_Poster = new UIThreadPoster();
         private readonly ServerHubInterface m_ServerHubInterface = ServerHubInterface.Instance();
 
         public UIServerHubInterface()
         {
-            m_Context = UIContext.Current();
             m_ServerHubInterface.ServerHubInterfaceEvent += Relay;
         }
 
@@ -27,13 +25,13 @@ namespace RockPaperScissors.GCInterface
 
         private void Relay(object aSender, ServerHubInterfaceEventArgs aMessage)
         {
-            m_Context.Post(aState =>
+            m_Poster.Post(delegate
             {
                 if (!IsDisposed && ServerHubInterfaceEvent != null)
                 {
                     ServerHubInterfaceEvent(aSender, aMessage);
                 }
-            }, null);
+            });
         }
 
         protected override void Dispose(bool disposing)
@@ -41,19 +39,9 @@ namespace RockPaperScissors.GCInterface
             if (disposing)
             {
                 m_ServerHubInterface.ServerHubInterfaceEvent -= Relay;
+                m_Poster.Dispose();
             }
             base.Dispose(disposing);
-        }
-    }
-
-    /// <summary>
-    /// The UI thread's context, whether or not a message loop already runs on it.
-    /// </summary>
-    internal static class UIContext
-    {
-        public static SynchronizationContext Current()
-        {
-            return SynchronizationContext.Current as WindowsFormsSynchronizationContext ?? new WindowsFormsSynchronizationContext();
         }
     }
 }

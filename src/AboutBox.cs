@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace RockPaperScissors.ClientGUI
@@ -14,8 +16,9 @@ namespace RockPaperScissors.ClientGUI
         public AboutBox()
         {
             InitializeComponent();
-            labelProduct.Text = Application.ProductName;
-            labelVersion.Text = "Version " + Application.ProductVersion;
+            Assembly lAssembly = typeof(AboutBox).Assembly;
+            labelProduct.Text = ((AssemblyProductAttribute)Attribute.GetCustomAttribute(lAssembly, typeof(AssemblyProductAttribute))).Product;
+            labelVersion.Text = "Version " + lAssembly.GetName().Version;
         }
 
         private void InitializeComponent()
