@@ -41,6 +41,9 @@ namespace RockPaperScissors.ClientGUI
 		public ChatUI()
 		{
 			InitializeComponent();
+			// Mono gives a multiline box back its designed height when its window is made, over
+			// the history box's anchoring; made now, the windows keep the sizes set later.
+			CreateControl();
 		}
 
 		protected override void Dispose(bool disposing)

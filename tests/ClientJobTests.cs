@@ -196,6 +196,7 @@ namespace RockPaperScissors.Tests
                 lClient.AnswerLogin(null, null);
                 GameUserControl lGame = lClient.Connect("localhost:6905", "Chatter");
                 TextBox lInput = lClient.Get<TextBox>("chatUI.textBoxToServer", lGame);
+                Assert.True(lClient.Ui(() => lClient.Get<Control>("chatUI.textBoxFromServer", lGame).Bottom <= lInput.Top), "the history box hides the input");
                 lClient.Ui(() => { lInput.Text = "hello"; Raise(lInput, "OnKeyPress", new KeyPressEventArgs('\r')); });
                 Assert.Equal("", lClient.Ui(() => lInput.Text));
                 lClient.WaitFor(() => lClient.Get<TextBox>("chatUI.textBoxFromServer", lGame).Text.Contains("Chatter : hello"));
