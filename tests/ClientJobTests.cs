@@ -28,6 +28,17 @@ namespace RockPaperScissors.Tests
             typeof(Control).GetMethod(aMethod, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(aControl, new object[] { aArgs });
         }
 
+        /// <summary>
+        /// Waits for the hub's server list and selects the server on aPort.
+        /// </summary>
+        private static ServerListControl SelectServer(Client aClient, int aPort)
+        {
+            ServerListControl lList = aClient.Get<ServerListControl>("hostAdress.listViewServerList");
+            aClient.WaitFor(() => lList.Items.Count == 2);
+            aClient.Ui(() => lList.Items.Cast<ListViewItem>().First(i => ((ServerInfo)i.Tag).m_Port == aPort).Selected = true);
+            return lList;
+        }
+
         [Fact]
         public void StartShowsTheBrowserWithRootAndHubOk()
         {
@@ -79,9 +90,7 @@ namespace RockPaperScissors.Tests
             using (Client lClient = new Client())
             {
                 lClient.AnswerLogin(null, null);
-                ServerListControl lList = lClient.Get<ServerListControl>("hostAdress.listViewServerList");
-                lClient.WaitFor(() => lList.Items.Count == 2);
-                lClient.Ui(() => lList.Items.Cast<ListViewItem>().First(i => ((ServerInfo)i.Tag).m_Port == 6905).Selected = true);
+                ServerListControl lList = SelectServer(lClient, 6905);
                 Assert.Equal("localhost:6905", lClient.Text("hostAdress.textBoxHostAdress"));
                 Assert.Equal(new[] { "Bot" }, lClient.Ui(() => lClient.Get<ListView>("hostAdress.listViewPlayerName").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
                 lClient.WaitFor(() => lList.Items.Cast<ListViewItem>().All(i => i.SubItems[3].Text.EndsWith(" ms")));
@@ -94,9 +103,7 @@ namespace RockPaperScissors.Tests
             using (Client lClient = new Client())
             {
                 lClient.AnswerLogin(null, null);
-                ServerListControl lList = lClient.Get<ServerListControl>("hostAdress.listViewServerList");
-                lClient.WaitFor(() => lList.Items.Count == 2);
-                lClient.Ui(() => lList.Items.Cast<ListViewItem>().First(i => ((ServerInfo)i.Tag).m_Port == 6906).Selected = true);
+                SelectServer(lClient, 6906);
                 lClient.Ui(() => lClient.Get<MenuItem>("hostAdress.menuItemAddToFavorites").PerformClick());
             }
             Assert.Contains("6906", File.ReadAllText("ServerFavorites.xml"));
@@ -124,9 +131,7 @@ namespace RockPaperScissors.Tests
             using (Client lClient = new Client())
             {
                 lClient.AnswerLogin(null, null);
-                ServerListControl lList = lClient.Get<ServerListControl>("hostAdress.listViewServerList");
-                lClient.WaitFor(() => lList.Items.Count == 2);
-                lClient.Ui(() => lList.Items.Cast<ListViewItem>().First(i => ((ServerInfo)i.Tag).m_Port == 6905).Selected = true);
+                SelectServer(lClient, 6905);
                 lClient.Ui(() => lClient.Get<ListView>("hostAdress.listViewPlayerName").Items[0].Selected = true);
                 lClient.Ui(() => lClient.Get<MenuItem>("hostAdress.menuItemAddBuddies").PerformClick());
                 ListView lBuddies = lClient.Get<ListView>("hostAdress.listViewBuddies");
