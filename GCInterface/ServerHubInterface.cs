@@ -17,6 +17,8 @@ namespace RockPaperScissors.GCInterface
         private static readonly object s_Lock = new object();
 
         private readonly object m_Lock = new object();
+        // Apart from m_Lock, so a slow connect never holds up a handler being added.
+        private readonly object m_ConnectLock = new object();
         private readonly MessageHelper m_MessageHelper = new MessageHelper(false);
         private readonly ManualResetEvent m_QuitEvent = new ManualResetEvent(false);
         private readonly AutoResetEvent m_LoginEvent = new AutoResetEvent(false);
@@ -94,7 +96,7 @@ namespace RockPaperScissors.GCInterface
         /// </summary>
         public void ReConnect()
         {
-            lock (m_Lock)
+            lock (m_ConnectLock)
             {
                 if (IsConnected)
                 {
