@@ -1074,9 +1074,9 @@ namespace RockPaperScissors.ClientGUI
                             listViewServerList.Items.Add(item);
                             foreach (string PlayerName in serverInfo.m_PlayerList)
                             {
-                                // Hashtable.Add throws ArgumentException if the name is already
-                                // present, for example one name reported on two servers.
-                                m_PlayerNameHash.Add(PlayerName, serverInfo);
+                                // A name reported twice, for example on two servers, maps to
+                                // the later server, which replaces the earlier one.
+                                m_PlayerNameHash[PlayerName] = serverInfo;
                             }
                         }
 

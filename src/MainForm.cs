@@ -405,11 +405,14 @@ namespace RockPaperScissors.ClientGUI
 			{
 				try
 				{
-					// Stop runs before Dispose, and Dispose triggers mGameUserControl_Disposed,
-					// which switches the view back to the server browser.
+					// Stop ends with Dispose, which triggers mGameUserControl_Disposed: that
+					// switches the view back to the server browser and clears the field.
 					mGameUserControl.Stop();
-					mGameUserControl.Dispose();
-					mGameUserControl = null;
+					if(mGameUserControl != null)
+					{
+						mGameUserControl.Dispose();
+						mGameUserControl = null;
+					}
 				}
 				catch(Exception ex)
 				{

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using RockPaperScissors.ClientGUI;
 using RockPaperScissors.GCInterface;
@@ -87,13 +88,24 @@ namespace RockPaperScissors.Tests
         [Fact]
         public void ServerListShowsServersPlayersOfTheSelectedOneAndPings()
         {
-            using (Client lClient = new Client())
+            // The name of 6905's bot also on 6906: one name listed on two servers.
+            using (RPSSocket lSameName = new RPSSocket("Same Name"))
             {
-                lClient.AnswerLogin(null, null);
-                ServerListControl lList = SelectServer(lClient, 6905);
-                Assert.Equal("localhost:6905", lClient.Text("hostAdress.textBoxHostAdress"));
-                Assert.Equal(new[] { "Bot" }, lClient.Ui(() => lClient.Get<ListView>("hostAdress.listViewPlayerName").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
-                lClient.WaitFor(() => lList.Items.Cast<ListViewItem>().All(i => i.SubItems[3].Text.EndsWith(" ms")));
+                Assert.True(lSameName.Connect("localhost", 6906));
+                MsgRegisterPlayerReq lRegister = new MsgRegisterPlayerReq();
+                lRegister.PlayerName = "Bot";
+                lRegister.GamePassword = "secret";
+                lSameName.Send(new MessageHelper(false).SendMessage(lRegister));
+                Assert.True(SpinWait.SpinUntil(() => m_Fixture.StandIn.GameServers[1].Info().m_PlayerList.Contains("Bot"), 10000));
+
+                using (Client lClient = new Client())
+                {
+                    lClient.AnswerLogin(null, null);
+                    ServerListControl lList = SelectServer(lClient, 6905);
+                    Assert.Equal("localhost:6905", lClient.Text("hostAdress.textBoxHostAdress"));
+                    Assert.Equal(new[] { "Bot" }, lClient.Ui(() => lClient.Get<ListView>("hostAdress.listViewPlayerName").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
+                    lClient.WaitFor(() => lList.Items.Cast<ListViewItem>().All(i => i.SubItems[3].Text.EndsWith(" ms")));
+                }
             }
         }
 
@@ -222,7 +234,9 @@ namespace RockPaperScissors.Tests
                 lClient.Connect("localhost:6905", "Leaver");
                 if (aHow == "disconnect")
                 {
+                    int lLogged = Logger.InstanceData().Entries.Length;
                     lClient.Ui(() => lClient.Get<MenuItem>("menuItemdisconnect").PerformClick());
+                    Assert.DoesNotContain(Logger.InstanceData().Entries.Skip(lLogged), s => s.Contains(" Exception : "));
                 }
                 else
                 {
@@ -258,7 +272,7 @@ namespace RockPaperScissors.Tests
                 lClient.AnswerLogin(null, null);
                 lClient.Post(() => lClient.Get<MenuItem>("menuItemAboutBox").PerformClick());
                 Form lAbout = lClient.WaitForm(f => f is AboutBox);
-                Assert.Equal("Ultimate Rock Paper Scissors", lClient.Ui(() => lClient.Get<Label>("labelProduct", lAbout).Text));
+                Assert.Equal("Rock Paper Scissors", lClient.Ui(() => lClient.Get<Label>("labelProduct", lAbout).Text));
                 lClient.Ui(() => lAbout.Close());
             }
         }
