@@ -65,7 +65,9 @@ namespace RockPaperScissors.Tests
                 // Switching user logs the first one out; a wrong password leaves the fields empty.
                 lClient.Post(() => lClient.Get<MenuItem>("menuItemLoginLogout").PerformClick());
                 lClient.AnswerLogin("bob", "wrong");
-                lClient.WaitFor(() => lClient.Text("hostAdress.textBoxUserName") == "" && lClient.Text("hostAdress.textBoxEMail") == "");
+                // The refusal stored too: the dialog has returned, so the next click is not run inside it.
+                lClient.WaitFor(() => lClient.Text("hostAdress.textBoxUserName") == "" && lClient.Text("hostAdress.textBoxEMail") == ""
+                    && !lClient.Get<MsgLoginUserResp>("mMsgLoginUserResp").LoginAccepted);
                 Assert.False(m_Fixture.StandIn.Hub.Sessions.ContainsKey(lSessionA));
 
                 lClient.Post(() => lClient.Get<MenuItem>("menuItemLoginLogout").PerformClick());
