@@ -20,5 +20,13 @@ namespace RockPaperScissors.GCInterface
         {
             m_Thread.Start();
         }
+
+        /// <summary>
+        /// Waits for the thread to end.
+        /// </summary>
+        public void Join()
+        {
+            m_Thread.Join();
+        }
     }
 }

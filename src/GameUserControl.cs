@@ -283,14 +283,14 @@ namespace RockPaperScissors.ClientGUI
             lMsgRegister.GamePassword = m_szServerPassword;
 
             // Host is "name" or "name:port"; for example "server:7000" gives port 7000, and
-            // "server" alone gives the default 6905. A non-numeric port makes Convert.ToInt32
-            // throw on this pool thread.
+            // "server" alone gives the default 6905. An empty or non-numeric port leaves port 0,
+            // which the socket can't reach, so it ends as a failed connection below.
             string[] lHostSplit = m_szHostName.Split(':');
             string lHostName = lHostSplit[0];
             int lHostPort = 0;
             if (lHostSplit.Length > 1)
             {
-                lHostPort = Convert.ToInt32(lHostSplit[1]);                
+                int.TryParse(lHostSplit[1], out lHostPort);
             }
             else
             {

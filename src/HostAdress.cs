@@ -101,16 +101,20 @@ namespace RockPaperScissors.ClientGUI
             mPingThread = new RPSThread("Client Ping Thread", new ThreadStart(PingWorkerThread));
             mPingThread.Start();
 
-            // Each read is followed by a write so the file exists afterwards. Any exception skips
-            // the rest of the block: if the favourites file fails, buddies are not read either,
-            // and both lists start empty.
+            // Each read is followed by a write so the file exists afterwards. Each file has its
+            // own block: one that fails to load starts its list empty and leaves the other's.
             try
             {
                 // Read favorites from file
                 m_dsServerDataFavorites.ReadXml("ServerFavorites.xml");
                 // then write it again if there is nothing to force the write up
                 m_dsServerDataFavorites.WriteXml("ServerFavorites.xml");
-
+            }
+            catch (System.Exception)
+            {
+            }
+            try
+            {
                 // Read Buddies from file
                 m_dsBuddies.ReadXml("Buddies.xml");
                 // And then Write it again from there if nothing is there to force the write up
@@ -140,8 +144,10 @@ namespace RockPaperScissors.ClientGUI
                 }
 
                 // Signal quit before anything is closed so the ping thread's WaitAny returns 0 and
-                // the loop ends. The events are closed only at the end.
+                // the loop ends; it is waited for, as a pass under way still uses the list view,
+                // and the events are closed only at the end.
                 mQuitEvent.Set();
+                mPingThread.Join();
 
                 // Write Favorites to file
                 m_dsServerDataFavorites.WriteXml("ServerFavorites.xml");
@@ -716,13 +722,18 @@ namespace RockPaperScissors.ClientGUI
 
                         if (serverInfo != null)
                         {
-                            Ping pingSender = new Ping();
-                            // Each server gets at most 500 ms, so a pass over 10 unreachable
-                            // servers takes about 5 s.
-                            PingReply reply = pingSender.Send(serverInfo.m_szIPAdress, 500);
-                            serverInfo.mPingMSec = reply.RoundtripTime;
+                            using (Ping pingSender = new Ping())
+                            {
+                                // Each server gets at most 500 ms, so a pass over 10 unreachable
+                                // servers takes about 5 s. One that doesn't answer shows no ping.
+                                PingReply reply = pingSender.Send(serverInfo.m_szIPAdress, 500);
+                                if (reply.Status == IPStatus.Success)
+                                {
+                                    serverInfo.mPingMSec = reply.RoundtripTime;
 
-                            listViewServerList.UpdatePing(serverInfo);
+                                    listViewServerList.UpdatePing(serverInfo);
+                                }
+                            }
                         }
                     }
                 }
@@ -909,11 +920,15 @@ namespace RockPaperScissors.ClientGUI
                 if (serverInfo != null)
                 {
                     string[] Buddy = new string[] { szPlayerName, serverInfo.m_szIPAdress + ":" + serverInfo.m_Port };
-                    // Online buddies carry a ServerInfo whose Tag is the row. Offline buddies
-                    // carry the row directly. The remove handler accepts both forms.
-                    serverInfo.Tag = m_dsBuddies.BuddiesTable[i];
+                    // Online buddies carry a ServerInfo of their own, with the server's address,
+                    // whose Tag is the row: buddies on one server each keep theirs. Offline
+                    // buddies carry the row directly. The remove handler accepts both forms.
+                    ServerInfo buddyServerInfo = new ServerInfo();
+                    buddyServerInfo.m_szIPAdress = serverInfo.m_szIPAdress;
+                    buddyServerInfo.m_Port = serverInfo.m_Port;
+                    buddyServerInfo.Tag = m_dsBuddies.BuddiesTable[i];
                     item = new ListViewItem(Buddy);
-                    item.Tag = serverInfo;
+                    item.Tag = buddyServerInfo;
                 }
                 else
                 {
@@ -1080,12 +1095,17 @@ namespace RockPaperScissors.ClientGUI
                             }
                         }
 
-                        // The ping list is replaced only after the view is filled. Then one Set
-                        // wakes the worker for a fresh pass.
-                        mServerInfoList.Clear();
-                        mServerInfoList.AddRange(ServerInfoList);
+                        // The ping list is replaced only after the view is filled, under the lock
+                        // the worker takes. Then one Set wakes the worker for a fresh pass.
+                        lock (mServerInfoList)
+                        {
+                            mServerInfoList.Clear();
+                            mServerInfoList.AddRange(ServerInfoList);
+                        }
                         mPingEvent.Set();
                     }
+                    // The buddies show their servers from the new map.
+                    UpdateBuddies();
                 }
             }
 

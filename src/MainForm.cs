@@ -77,7 +77,7 @@ namespace RockPaperScissors.ClientGUI
 		{
 			// Turns on full-window dragging for the whole system and broadcasts the change, so it
 			// also affects other applications after this client exits.
-			try {	SystemParametersInfo(SPI_SETDRAGFULLWINDOWS, 0, IntPtr.Zero, SPIF_SENDWININICHANGE);	} catch {}
+			try {	SystemParametersInfo(SPI_SETDRAGFULLWINDOWS, 1, IntPtr.Zero, SPIF_SENDWININICHANGE);	} catch {}
 
 			// Setting the Current Thread Name, Simplifies debugging
 			try {  	System.Threading.Thread.CurrentThread. Name = "Client Main Form";	} catch {}

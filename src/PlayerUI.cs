@@ -36,10 +36,9 @@ namespace RockPaperScissors.ClientGUI
 		/// <summary>
 		/// Default ctor
 		/// </summary>
-		public PlayerUI()
+		public PlayerUI() : this(new PlayerUISharedResource())
 		{
-			// Only this constructor skips InitializeComponent, so every child control stays null
-			// and setting Player or IsItMe on an instance built this way throws.
+			// Built like the other constructor, with images of its own, then shown on black.
 			this.BackColor = Color.FromArgb(255,0,0,0);
 		}
 

@@ -142,27 +142,44 @@ namespace RockPaperScissors.Tests
         [Fact]
         public void BuddiesAreAddedWithTheirServerKeptAndRemoved()
         {
-            using (Client lClient = new Client())
+            // A second player on 6905, so two buddies share a server.
+            using (RPSSocket lPal = new RPSSocket("Pal"))
             {
-                lClient.AnswerLogin(null, null);
-                SelectServer(lClient, 6905);
-                lClient.Ui(() => lClient.Get<ListView>("hostAdress.listViewPlayerName").Items[0].Selected = true);
-                lClient.Ui(() => lClient.Get<MenuItem>("hostAdress.menuItemAddBuddies").PerformClick());
-                ListView lBuddies = lClient.Get<ListView>("hostAdress.listViewBuddies");
-                Assert.Equal(new[] { "Bot", "localhost:6905" }, lClient.Ui(() => lBuddies.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()));
-            }
-            Assert.Contains("Bot", File.ReadAllText("Buddies.xml"));
+                Assert.True(lPal.Connect("localhost", 6905));
+                MsgRegisterPlayerReq lRegister = new MsgRegisterPlayerReq();
+                lRegister.PlayerName = "Pal";
+                lPal.Send(new MessageHelper(false).SendMessage(lRegister));
+                Assert.True(SpinWait.SpinUntil(() => m_Fixture.StandIn.GameServers[0].Info().m_PlayerList.Contains("Pal"), 10000));
 
-            using (Client lClient = new Client())
-            {
-                lClient.AnswerLogin(null, null);
-                ListView lBuddies = lClient.Get<ListView>("hostAdress.listViewBuddies");
-                lClient.Ui(() => lClient.Get<TabControl>("hostAdress.tabControl").SelectedIndex = 2);
-                lClient.Ui(() => lBuddies.Items[0].Selected = true);
-                lClient.Ui(() => lClient.Get<MenuItem>("hostAdress.menuItemRemovebuddies").PerformClick());
-                Assert.Equal(0, lClient.Ui(() => lBuddies.Items.Count));
+                using (Client lClient = new Client())
+                {
+                    lClient.AnswerLogin(null, null);
+                    SelectServer(lClient, 6905);
+                    ListView lPlayers = lClient.Get<ListView>("hostAdress.listViewPlayerName");
+                    for (int i = 0; i < 2; i++)
+                    {
+                        lClient.Ui(() => lPlayers.Items[i].Selected = true);
+                        lClient.Ui(() => lClient.Get<MenuItem>("hostAdress.menuItemAddBuddies").PerformClick());
+                    }
+                    ListView lBuddies = lClient.Get<ListView>("hostAdress.listViewBuddies");
+                    Assert.Equal(new[] { "Bot", "localhost:6905" }, lClient.Ui(() => lBuddies.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()));
+                }
+                Assert.Contains("Bot", File.ReadAllText("Buddies.xml"));
+
+                // No favorites file: the buddies still load, and show their servers once the list arrives.
+                File.Delete("ServerFavorites.xml");
+                using (Client lClient = new Client())
+                {
+                    lClient.AnswerLogin(null, null);
+                    ListView lBuddies = lClient.Get<ListView>("hostAdress.listViewBuddies");
+                    lClient.Ui(() => lClient.Get<TabControl>("hostAdress.tabControl").SelectedIndex = 2);
+                    lClient.WaitFor(() => lBuddies.Items.Count == 2 && lBuddies.Items.Cast<ListViewItem>().All(i => i.SubItems.Count == 2 && i.SubItems[1].Text == "localhost:6905"));
+                    lClient.Ui(() => lBuddies.Items[0].Selected = true);
+                    lClient.Ui(() => lClient.Get<MenuItem>("hostAdress.menuItemRemovebuddies").PerformClick());
+                    Assert.Equal(new[] { "Pal" }, lClient.Ui(() => lBuddies.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()));
+                }
+                Assert.DoesNotContain("Bot", File.ReadAllText("Buddies.xml"));
             }
-            Assert.DoesNotContain("Bot", File.ReadAllText("Buddies.xml"));
         }
 
         [Fact]
@@ -185,12 +202,15 @@ namespace RockPaperScissors.Tests
                 Assert.Equal(RPSData.MoveLst.Rock, lMine.Player.PreviousKey);
                 Assert.NotNull(lClient.Get<PictureBox>("pictureBoxPicture", lMine).Image);
                 Assert.StartsWith("Round Played : ", lClient.Ui(() => lClient.Get<StatusBar>("statusBarTheBar", lGame).Panels[2].Text));
+                // A panel made without the shared images, as the designer makes it, shows a player too.
+                lClient.Ui(() => new PlayerUI { Player = lMine.Player, IsItMe = true }.Dispose());
             }
         }
 
         [Theory]
         [InlineData("localhost:6906", "wrong")]
         [InlineData("localhost:6999", "")]
+        [InlineData("localhost:", "")]
         public void AWrongPasswordOrNoServerStaysInTheBrowser(string aAddress, string aPassword)
         {
             using (Client lClient = new Client())
