@@ -40,6 +40,21 @@ namespace RockPaperScissors.Tests
             return lList;
         }
 
+        /// <summary>
+        /// A player of the test's own on the stand-in's game server of that index (0: 6905, 1: 6906).
+        /// </summary>
+        private RPSSocket JoinGameServer(int aServer, string aPlayerName, string aPassword)
+        {
+            RPSSocket lSocket = new RPSSocket(aPlayerName);
+            Assert.True(lSocket.Connect("localhost", 6905 + aServer));
+            MsgRegisterPlayerReq lRegister = new MsgRegisterPlayerReq();
+            lRegister.PlayerName = aPlayerName;
+            lRegister.GamePassword = aPassword;
+            lSocket.Send(new MessageHelper(false).SendMessage(lRegister));
+            Assert.True(SpinWait.SpinUntil(() => m_Fixture.StandIn.GameServers[aServer].Info().m_PlayerList.Contains(aPlayerName), 10000));
+            return lSocket;
+        }
+
         [Fact]
         public void StartShowsTheBrowserWithRootAndHubOk()
         {
@@ -91,14 +106,8 @@ namespace RockPaperScissors.Tests
         public void ServerListShowsServersPlayersOfTheSelectedOneAndPings()
         {
             // The name of 6905's bot also on 6906: one name listed on two servers.
-            using (RPSSocket lSameName = new RPSSocket("Same Name"))
+            using (JoinGameServer(1, "Bot", "secret"))
             {
-                Assert.True(lSameName.Connect("localhost", 6906));
-                MsgRegisterPlayerReq lRegister = new MsgRegisterPlayerReq();
-                lRegister.PlayerName = "Bot";
-                lRegister.GamePassword = "secret";
-                lSameName.Send(new MessageHelper(false).SendMessage(lRegister));
-                Assert.True(SpinWait.SpinUntil(() => m_Fixture.StandIn.GameServers[1].Info().m_PlayerList.Contains("Bot"), 10000));
 
                 using (Client lClient = new Client())
                 {
@@ -143,13 +152,8 @@ namespace RockPaperScissors.Tests
         public void BuddiesAreAddedWithTheirServerKeptAndRemoved()
         {
             // A second player on 6905, so two buddies share a server.
-            using (RPSSocket lPal = new RPSSocket("Pal"))
+            using (JoinGameServer(0, "Pal", null))
             {
-                Assert.True(lPal.Connect("localhost", 6905));
-                MsgRegisterPlayerReq lRegister = new MsgRegisterPlayerReq();
-                lRegister.PlayerName = "Pal";
-                lPal.Send(new MessageHelper(false).SendMessage(lRegister));
-                Assert.True(SpinWait.SpinUntil(() => m_Fixture.StandIn.GameServers[0].Info().m_PlayerList.Contains("Pal"), 10000));
 
                 using (Client lClient = new Client())
                 {
